@@ -12,11 +12,11 @@ public class GUICanvas : MonoBehaviour
 
     private void Awake()
     {
-        // A second canvas destroys itself, but the rest of Awake still runs and instance is
-        // reassigned to it.
+        // A second canvas destroys itself and stops, so the first stays the instance.
         if(instance != null)
         {
             Destroy(gameObject);
+            return;
         }
         instance = this;
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -211,6 +212,20 @@ public class GameTests
         player.transform.position = new Vector3(210, 0, 0);
         Step(1);
         Assert.Contains(Object.FindObjectsOfType<EnemyID>(), id => id.transform.position.x > 200);
+    }
+
+    [Fact]
+    public void SecondCanvasIsDestroyedAndTheFirstShowsTheColorBar()
+    {
+        GUICanvas second = null;
+        Host.scenes[0] = () => { Game.Scene(); second = Game.Canvas(); };
+        Host.LoadScene(0);
+        Step(1);
+        GUICanvas first = GameManger.instance.guiCanvas;
+        Assert.True(second == null);
+        Assert.Same(first, typeof(GUICanvas).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+        Assert.True(first.transform.Find("Panel/ColorBar").gameObject.activeInHierarchy);
+        Assert.False(first.transform.Find("Panel/Joystick").gameObject.activeInHierarchy);
     }
 
     [Fact]
