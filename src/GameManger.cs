@@ -161,6 +161,8 @@ public class GameManger : MonoBehaviour {
             else
             {
                 ty = (EnemyType)Random.Range(0, enemyPrefabs.Count);
+                if (ty == EnemyType.Hole)
+                    holeInstantiated = true;
             }
             GameObject collObj = getEnemy(ty);
             lastSpawnPosition = blockPos;

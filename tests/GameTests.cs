@@ -162,20 +162,22 @@ public class GameTests
     public void MatchingGatePassesTheLevel()
     {
         GameManger manager = GameManger.instance;
-        ColorGate[] gates = Object.FindObjectsOfType<ColorGate>();
+        ColorGate gate = Object.FindObjectOfType<ColorGate>();
         Text counter = Object.FindObjectOfType<Text>();
         int passed = GameManger.levelsPassed;
-        foreach (ColorGate gate in gates.Take(2))
-            foreach (SelfPaintColorData data in gate.colorData)
-                data.visiblePaintlevel = 0;
-        gates[0].colorData[2].visiblePaintlevel = 1;
-        Enter(gates[0]);
+        foreach (SelfPaintColorData data in gate.colorData)
+            data.visiblePaintlevel = 0;
+        gate.colorData[2].visiblePaintlevel = 1;
+        Enter(gate);
         Assert.Equal(passed, GameManger.levelsPassed);
         Assert.Same(player, Object.FindObjectOfType<Movement>());
 
+        gate.transform.position = new Vector3(50, 50, 0);
+        Step(1);
+        gate.colorData[2].visiblePaintlevel = 0;
         Transform block = manager.block;
         int pickups = Object.FindObjectsOfType<EnemyID>().Length;
-        Enter(gates[1]);
+        Enter(gate);
         Assert.Equal(passed + 1, GameManger.levelsPassed);
         Assert.Equal((passed + 1).ToString(), counter.text);
         Assert.True(player == null);
@@ -212,6 +214,7 @@ public class GameTests
         player.transform.position = new Vector3(210, 0, 0);
         Step(1);
         Assert.Contains(Object.FindObjectsOfType<EnemyID>(), id => id.transform.position.x > 200);
+        Assert.Single(Object.FindObjectsOfType<ColorGate>());
     }
 
     [Fact]
