@@ -30,8 +30,9 @@ public class CollectablePaint : MonoBehaviour {
 
     void OnTriggerExit2D (Collider2D trigger)
     {
-        // Pickups leaving the disabler area are recycled the same way, keeping the pool bounded.
-        if(trigger.gameObject.layer == LayerMask.NameToLayer("disabler"))
+        // Pickups leaving the disabler area are recycled the same way, keeping the pool bounded;
+        // a pickup already pooled (the exit its deactivation sends) is not added again.
+        if(gameObject.activeInHierarchy && trigger.gameObject.layer == LayerMask.NameToLayer("disabler"))
         {
             GameManger.instance.makeAvailable(id);
         }

@@ -133,6 +133,7 @@ public class GameTests
         Hold(1, 0, 2);
         Assert.True(first.gameObject.activeInHierarchy);
         Assert.True(first.transform.position.x > 250);
+        Assert.Equal(GameManger.instance.enemiesPerBlock, Object.FindObjectsOfType<EnemyID>().Count(id => id.transform.position.x > 150));
     }
 
     [Fact]

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -135,10 +136,10 @@ namespace UnityEngine
                     Send(behaviour, message);
         }
 
-        static void SendAll(GameObject go, string message, object argument)
+        static void SendAll(GameObject go, string message, object argument, bool inactive = false)
         {
             foreach (Component component in go.components.ToArray())
-                if (component is MonoBehaviour behaviour && Alive(behaviour))
+                if (component is MonoBehaviour behaviour && (Alive(behaviour) || inactive && !behaviour.destroyed))
                     Send(behaviour, message, argument);
         }
 
@@ -188,9 +189,14 @@ namespace UnityEngine
             return false;
         }
 
-        internal static void DropContacts()
+        internal static void DropContacts(bool exit = false)
         {
-            contacts.RemoveWhere(pair => !Alive(pair.Item1) || !Alive(pair.Item2));
+            foreach (var pair in contacts.ToArray())
+                if ((!Alive(pair.Item1) || !Alive(pair.Item2)) && contacts.Remove(pair) && exit)
+                {
+                    SendAll(pair.Item1.gameObject, "OnTriggerExit2D", pair.Item2, true);
+                    SendAll(pair.Item2.gameObject, "OnTriggerExit2D", pair.Item1, true);
+                }
         }
 
         static void FlushDestroys()

@@ -93,7 +93,7 @@ namespace UnityEngine
             if (value)
                 Host.Wake(this);
             else
-                Host.DropContacts();
+                Host.DropContacts(true);
         }
     }
 
