@@ -35,9 +35,9 @@ public class ColorGate : MonoBehaviour {
                                                             new SelfPaintColorData(PaintColor.Blue) };
         // Random.Range with ints excludes the upper bound, so each channel is 0, 1 or 2 and never
         // reaches maxPaintLevel.
-        data[0].visiblePaintlevel = Random.Range(0, 3);
-        data[1].visiblePaintlevel = Random.Range(0, 3);
-        data[2].visiblePaintlevel = Random.Range(0, 3);
+        data[0].visiblePaintlevel = Random.Range(0, SelfPaintColorData.maxPaintLevel);
+        data[1].visiblePaintlevel = Random.Range(0, SelfPaintColorData.maxPaintLevel);
+        data[2].visiblePaintlevel = Random.Range(0, SelfPaintColorData.maxPaintLevel);
         return data;
     }
 
